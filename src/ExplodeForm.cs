@@ -219,17 +219,17 @@ namespace ExplodeIt
 			instance = this;
 			
 			strAppDir = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetModules()[0].FullyQualifiedName);
-			strDataDir = strAppDir + "\\data\\";
+			strDataDir = Path.Combine(strAppDir, "data") + Path.DirectorySeparatorChar;
 
 			scaleFactor = 1;
 			// Forms wider or taller than 400 px use double-size buttons, bars and text offsets.
-			if (this.Width > 400 || this.Height > 400)
+			if (this.ClientSize.Width > 400 || this.ClientSize.Height > 400)
 			{
 				scaleFactor = 2;
 			}
 
 			board = new BoardManager();
-			board.SetSize(this.Width, this.Height);
+			board.SetSize(this.ClientSize.Width, this.ClientSize.Height);
 
 			gameFont = new System.Drawing.Font("Tahoma", 14, FontStyle.Bold);
 			bigFont = new System.Drawing.Font("Tahoma", 30, FontStyle.Bold);
@@ -454,7 +454,7 @@ namespace ExplodeIt
 		
 		public void InitBitmaps()
 		{
-			mBackBitmap = new Bitmap(this.Width, this.Height);
+			mBackBitmap = new Bitmap(this.ClientSize.Width, this.ClientSize.Height);
 			mMenuBitmap = new Bitmap(strDataDir+"menuImage.png");
 			mEndGameBitmap = new Bitmap(strDataDir+"endgame.png");
 
@@ -477,17 +477,17 @@ namespace ExplodeIt
 					{
 						// The bar's width is proportional to the time left. For example, a
 						// 240-wide form with levelTime 200 of 400 gives 0.5 × 220 = 110 px.
-						int width = (int)((double)levelTime / maxLevelTime * (this.Width - 20));
+						int width = (int)((double)levelTime / maxLevelTime * (this.ClientSize.Width - 20));
 				
 						g.FillRectangle(new SolidBrush(Color.Red), new Rectangle(10, board.GetBottom() + 10, width, 14 * scaleFactor));
-						g.DrawRectangle(new Pen(Color.Black), new Rectangle(10, board.GetBottom() + 10, this.Width - 20, 14 * scaleFactor));
+						g.DrawRectangle(new Pen(Color.Black), new Rectangle(10, board.GetBottom() + 10, this.ClientSize.Width - 20, 14 * scaleFactor));
 					}	
 					else
 					{
-						int height = (int)((double)levelTime / maxLevelTime * (this.Width - board.GetLeft() - 30));
+						int height = (int)((double)levelTime / maxLevelTime * (this.ClientSize.Width - board.GetLeft() - 30));
 					
 						g.FillRectangle(new SolidBrush(Color.Red), new Rectangle(10, board.GetBottom() - 50 * scaleFactor, height, 14 * scaleFactor));
-						g.DrawRectangle(new Pen(Color.Black), new Rectangle(10, board.GetBottom() - 50 * scaleFactor, this.Width - board.GetLeft() - 30, 14 * scaleFactor));						
+						g.DrawRectangle(new Pen(Color.Black), new Rectangle(10, board.GetBottom() - 50 * scaleFactor, this.ClientSize.Width - board.GetLeft() - 30, 14 * scaleFactor));						
 					}
 				}
 				
@@ -503,12 +503,12 @@ namespace ExplodeIt
 						if (isLandscape == 0)
 						{
 							g.DrawString(str.str, gameFont, new SolidBrush(Color.Red), new RectangleF(0, board.GetTop() + (board.GetBottom() - board.GetTop()) / 2,
-								this.Width, this.Height), sFormat);
+								this.ClientSize.Width, this.ClientSize.Height), sFormat);
 						}
 						else
 						{
 							g.DrawString(str.str, gameFont, new SolidBrush(Color.Red), new RectangleF(0, board.GetBottom() - 80 * scaleFactor,
-								board.GetLeft(), this.Height), sFormat);
+								board.GetLeft(), this.ClientSize.Height), sFormat);
 						}
 					}
 					else
@@ -538,17 +538,17 @@ namespace ExplodeIt
 
 					// Filling with the image's top-left pixel makes the area around the scaled end
 					// image match its border.
-					g.FillRectangle(new SolidBrush(mEndGameBitmap.GetPixel(0, 0)), new Rectangle(0, 0, this.Width, this.Height));
+					g.FillRectangle(new SolidBrush(mEndGameBitmap.GetPixel(0, 0)), new Rectangle(0, 0, this.ClientSize.Width, this.ClientSize.Height));
 					
-					if (this.Width < this.Height)
+					if (this.ClientSize.Width < this.ClientSize.Height)
 					{					
-						g.DrawImage(mEndGameBitmap, new Rectangle(0, 40*scaleFactor, this.Width - 20, this.Width - 20), new Rectangle(0, 0, mEndGameBitmap.Width, mEndGameBitmap.Height), GraphicsUnit.Pixel);
-						g.DrawString(scoreInfo, gameFont, new SolidBrush(Color.OrangeRed), new RectangleF(0, this.Height - 20*scaleFactor, this.Width, 50 * scaleFactor), sFormat);
+						g.DrawImage(mEndGameBitmap, new Rectangle(0, 40*scaleFactor, this.ClientSize.Width - 20, this.ClientSize.Width - 20), new Rectangle(0, 0, mEndGameBitmap.Width, mEndGameBitmap.Height), GraphicsUnit.Pixel);
+						g.DrawString(scoreInfo, gameFont, new SolidBrush(Color.OrangeRed), new RectangleF(0, this.ClientSize.Height - 20*scaleFactor, this.ClientSize.Width, 50 * scaleFactor), sFormat);
 					}
 					else
 					{
-						g.DrawImage(mEndGameBitmap, new Rectangle(this.Width/2 - this.Height/2, 10*scaleFactor, this.Height, this.Height - 20*scaleFactor), new Rectangle(0, 0, mEndGameBitmap.Width, mEndGameBitmap.Height), GraphicsUnit.Pixel);											
-						g.DrawString(scoreInfo, gameFont, new SolidBrush(Color.OrangeRed), new RectangleF(0, this.Height - 20*scaleFactor, this.Width, 20 * scaleFactor), sFormat);
+						g.DrawImage(mEndGameBitmap, new Rectangle(this.ClientSize.Width/2 - this.ClientSize.Height/2, 10*scaleFactor, this.ClientSize.Height, this.ClientSize.Height - 20*scaleFactor), new Rectangle(0, 0, mEndGameBitmap.Width, mEndGameBitmap.Height), GraphicsUnit.Pixel);											
+						g.DrawString(scoreInfo, gameFont, new SolidBrush(Color.OrangeRed), new RectangleF(0, this.ClientSize.Height - 20*scaleFactor, this.ClientSize.Width, 20 * scaleFactor), sFormat);
 					}
 					
 					sFormat.Dispose();
@@ -558,15 +558,15 @@ namespace ExplodeIt
 			
 			if (gameState == GameState.Menu)
 			{
-				g.FillRectangle(new SolidBrush(Color.Black), new Rectangle(0, 0, this.Width, this.Height));
+				g.FillRectangle(new SolidBrush(Color.Black), new Rectangle(0, 0, this.ClientSize.Width, this.ClientSize.Height));
 				
 				if (scaleFactor == 1)
 				{
 					int top = 0;
 					// At scale 1 the menu image is drawn at half size, and centred vertically only
 					// when it fits the form's height.
-					if (this.Height > (mMenuBitmap.Height / 2))
-						top = (this.Height - mMenuBitmap.Height/2) / 2;
+					if (this.ClientSize.Height > (mMenuBitmap.Height / 2))
+						top = (this.ClientSize.Height - mMenuBitmap.Height/2) / 2;
 				
 					g.DrawImage(mMenuBitmap, new Rectangle(0, top, mMenuBitmap.Width / 2, mMenuBitmap.Height / 2), new Rectangle(0, 0, mMenuBitmap.Width, mMenuBitmap.Height), GraphicsUnit.Pixel);
 				}
@@ -598,25 +598,25 @@ namespace ExplodeIt
 			if (mBackBitmap != null)
 			{
 				mBackBitmap.Dispose();
-				mBackBitmap = new Bitmap(this.Width, this.Height);
+				mBackBitmap = new Bitmap(this.ClientSize.Width, this.ClientSize.Height);
 			}
 			
 			isLandscape = 0;
-			if (this.Width > this.Height)
+			if (this.ClientSize.Width > this.ClientSize.Height)
 				isLandscape = 1;
 			
 			if (board != null)
 			{
-				board.SetSize(this.Width, this.Height);
+				board.SetSize(this.ClientSize.Width, this.ClientSize.Height);
 			}
 			
 			if (btnStartGame != null)
 			{
 				// The buttons are stacked upwards from the bottom-right corner, and each Top
 				// depends on the one set just before, so the order matters.
-				btnScores.Location = new System.Drawing.Point(this.Width - btnStartGame.Width - 20, this.Height - btnStartGame.Height - 20);
-				btnHowPlay.Location = new System.Drawing.Point(this.Width - btnStartGame.Width - 20, btnScores.Top - btnHowPlay.Height - 10);
-				btnStartGame.Location = new System.Drawing.Point(this.Width - btnStartGame.Width - 20, btnHowPlay.Top - btnStartGame.Height - 10);
+				btnScores.Location = new System.Drawing.Point(this.ClientSize.Width - btnStartGame.Width - 20, this.ClientSize.Height - btnStartGame.Height - 20);
+				btnHowPlay.Location = new System.Drawing.Point(this.ClientSize.Width - btnStartGame.Width - 20, btnScores.Top - btnHowPlay.Height - 10);
+				btnStartGame.Location = new System.Drawing.Point(this.ClientSize.Width - btnStartGame.Width - 20, btnHowPlay.Top - btnStartGame.Height - 10);
 			}
 		}
 
