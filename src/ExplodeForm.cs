@@ -484,10 +484,10 @@ namespace ExplodeIt
 					}	
 					else
 					{
-						int height = (int)((double)levelTime / maxLevelTime * (this.ClientSize.Width - board.GetLeft() - 30));
+						int height = (int)((double)levelTime / maxLevelTime * (board.GetLeft() - 20));
 					
 						g.FillRectangle(new SolidBrush(Color.Red), new Rectangle(10, board.GetBottom() - 50 * scaleFactor, height, 14 * scaleFactor));
-						g.DrawRectangle(new Pen(Color.Black), new Rectangle(10, board.GetBottom() - 50 * scaleFactor, this.ClientSize.Width - board.GetLeft() - 30, 14 * scaleFactor));						
+						g.DrawRectangle(new Pen(Color.Black), new Rectangle(10, board.GetBottom() - 50 * scaleFactor, board.GetLeft() - 20, 14 * scaleFactor));						
 					}
 				}
 				
