@@ -386,7 +386,7 @@ namespace ExplodeIt
 					// level 1, 1.5 at level 2 and 2.5 at level 4. From 200 at level 1, with no
 					// refills, it empties after 200 ticks of 300 ms, which is 60 seconds.
 					levelTime -= (mLevel + 1) / 2.0;
-					if (levelTime < 0)
+					if (levelTime < 0 && mEndGame == false)
 					{
 						mEndGame = true;
 						SaveScore();
@@ -413,7 +413,6 @@ namespace ExplodeIt
 				level = (int)key.GetValue("Level");
 				scores = (int)key.GetValue("Scores");
 				key.Close();
-				scoreInfo = "New record: ";
 				newRecord = true;
 			}
 			catch (Exception)

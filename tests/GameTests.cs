@@ -165,29 +165,30 @@ namespace ExplodeIt.Tests
 			Set(form, "levelTime", 0.5);
 			LevelTick();
 			Assert.True(Get<bool>(form, "mEndGame"));
+			LevelTick();
 		}
 
-		void AssertRecord(int level, int score)
+		void AssertRecord(string line, int level, int score)
 		{
 			RegistryKey key = Registry.LocalMachine.OpenSubKey(KeyName);
 			Assert.Equal(level, key.GetValue("Level"));
 			Assert.Equal(score, key.GetValue("Scores"));
-			Assert.EndsWith("Level " + level + ", Scores: " + score, Get<string>(form, "scoreInfo"));
+			Assert.Equal(line + "Level " + level + ", Scores: " + score, Get<string>(form, "scoreInfo"));
 		}
 
 		[Fact]
 		public void GameOverKeepsTheBetterRecord()
 		{
 			EndGame(2, 10);
-			AssertRecord(2, 10);
+			AssertRecord("New record: ", 2, 10);
 			EndGame(1, 500);
-			AssertRecord(2, 10);
+			AssertRecord("Best scores: ", 2, 10);
 			EndGame(2, 9);
-			AssertRecord(2, 10);
+			AssertRecord("Best scores: ", 2, 10);
 			EndGame(2, 11);
-			AssertRecord(2, 11);
+			AssertRecord("New record: ", 2, 11);
 			EndGame(3, 0);
-			AssertRecord(3, 0);
+			AssertRecord("New record: ", 3, 0);
 		}
 
 		[Theory]
