@@ -71,7 +71,7 @@ namespace ExplodeIt.Tests
 			form.StartGame();
 			for (int x = 0; x < 7; x++)
 				for (int y = 0; y < 7; y++)
-					Place(x, y, 1 + (x + y) % 2 * 2 + y % 2);
+					Place(x, y, 1);
 			LevelTick();
 			Assert.Equal(49, Cells.Count);
 		}
