@@ -68,22 +68,21 @@ namespace ExplodeIt.Tests
 			Assert.Contains("magnet", Shown(OpenForm<HowToPlay>()));
 		}
 
+		void AssertSwitch(string menuItem, Func<bool> enabled, string what)
+		{
+			Click(menuItem);
+			Assert.False(enabled());
+			Assert.Equal("Enable " + what, Get<MenuItem>(form, menuItem).Text);
+			Click(menuItem);
+			Assert.True(enabled());
+			Assert.Equal("Disable " + what, Get<MenuItem>(form, menuItem).Text);
+		}
+
 		[Fact]
 		public void OptionsSwitchShakingAndSound()
 		{
-			Click("menuDisableShaking");
-			Assert.False(form.IsShakingEnabled());
-			Assert.Equal("Enable board shaking", Get<MenuItem>(form, "menuDisableShaking").Text);
-			Click("menuDisableShaking");
-			Assert.True(form.IsShakingEnabled());
-			Assert.Equal("Disable board shaking", Get<MenuItem>(form, "menuDisableShaking").Text);
-
-			Click("menuDisableSound");
-			Assert.False(form.IsSoundEnabled());
-			Assert.Equal("Enable sound", Get<MenuItem>(form, "menuDisableSound").Text);
-			Click("menuDisableSound");
-			Assert.True(form.IsSoundEnabled());
-			Assert.Equal("Disable sound", Get<MenuItem>(form, "menuDisableSound").Text);
+			AssertSwitch("menuDisableShaking", form.IsShakingEnabled, "board shaking");
+			AssertSwitch("menuDisableSound", form.IsSoundEnabled, "sound");
 		}
 
 		[Fact]
