@@ -386,6 +386,7 @@ namespace ExplodeIt
 					boardData[i, j] = 0;
 				}
 			}
+			cellList.Clear();
 		}
 		
 		/// <summary>
@@ -628,8 +629,8 @@ namespace ExplodeIt
 			
 			for(int i=0; i <= cellXCount; i++)
 			{
-				g.DrawLine(new Pen(Color.Black), i * cellSize + mXOff, mYOff, i * cellSize + mXOff, mYOff + cellYCount * cellSize);
-				g.DrawLine(new Pen(Color.Black), mXOff, mYOff + cellSize * i, cellXCount * cellSize + mXOff, mYOff + i * cellSize);
+				g.DrawLine(Pens.Black, i * cellSize + mXOff, mYOff, i * cellSize + mXOff, mYOff + cellYCount * cellSize);
+				g.DrawLine(Pens.Black, mXOff, mYOff + cellSize * i, cellXCount * cellSize + mXOff, mYOff + i * cellSize);
 			}
 			
 			int cs = cellSize;
@@ -662,6 +663,7 @@ namespace ExplodeIt
 				
 				g.DrawImage(magnetizerBitmap, new Rectangle(magnetizerX+1, magnetizerY+1, cs-1, cs-1), 
 				            0, 0, magnetizerBitmap.Width, magnetizerBitmap.Height, GraphicsUnit.Pixel, attr);
+				attr.Dispose();
 			}
 			// This counts down every frame whether or not the magnetizer is drawn, so a click
 			// shows it for 10 frames.
@@ -704,6 +706,7 @@ namespace ExplodeIt
 				g.DrawImage(explosionBitmaps[e.frame], new Rectangle(e.x - w/2, e.y - w/2, w, w),
 				            0, 0, explosionBitmaps[e.frame].Width, explosionBitmaps[e.frame].Height,
 				            GraphicsUnit.Pixel, attr);
+				attr.Dispose();
 				e.frame++;
 			}
 			
@@ -721,14 +724,14 @@ namespace ExplodeIt
 				string str = "Lev: " + ExplodeForm.GetInstance().GetLevel().ToString() + 
 				                ", Score: " + ExplodeForm.GetInstance().GetScore().ToString();
 				
-				g.DrawString(str, gameFont, new SolidBrush(Color.Black), new Rectangle(0, mYOff - (25 * ExplodeForm.GetInstance().GetScaleFactor()), mWidth, 60), format);
+				g.DrawString(str, gameFont, Brushes.Black, new Rectangle(0, mYOff - (25 * ExplodeForm.GetInstance().GetScaleFactor()), mWidth, 60), format);
 			}
 			else
 			{
 				string str = "Level: " + ExplodeForm.GetInstance().GetLevel().ToString() + 
 				                "\nScore: " + ExplodeForm.GetInstance().GetScore().ToString();
 				
-				g.DrawString(str, gameFont, new SolidBrush(Color.Black), new Rectangle(0, 40 + mYOff, mWidth - mXOff, 130), format);
+				g.DrawString(str, gameFont, Brushes.Black, new Rectangle(0, 40 + mYOff, mWidth - mXOff, 130), format);
 			}
 			
 			format.Dispose();

@@ -478,15 +478,15 @@ namespace ExplodeIt
 						// 240-wide form with levelTime 200 of 400 gives 0.5 × 220 = 110 px.
 						int width = (int)((double)levelTime / maxLevelTime * (this.ClientSize.Width - 20));
 				
-						g.FillRectangle(new SolidBrush(Color.Red), new Rectangle(10, board.GetBottom() + 10, width, 14 * scaleFactor));
-						g.DrawRectangle(new Pen(Color.Black), new Rectangle(10, board.GetBottom() + 10, this.ClientSize.Width - 20, 14 * scaleFactor));
+						g.FillRectangle(Brushes.Red, new Rectangle(10, board.GetBottom() + 10, width, 14 * scaleFactor));
+						g.DrawRectangle(Pens.Black, new Rectangle(10, board.GetBottom() + 10, this.ClientSize.Width - 20, 14 * scaleFactor));
 					}	
 					else
 					{
 						int height = (int)((double)levelTime / maxLevelTime * (board.GetLeft() - 20));
 					
-						g.FillRectangle(new SolidBrush(Color.Red), new Rectangle(10, board.GetBottom() - 50 * scaleFactor, height, 14 * scaleFactor));
-						g.DrawRectangle(new Pen(Color.Black), new Rectangle(10, board.GetBottom() - 50 * scaleFactor, board.GetLeft() - 20, 14 * scaleFactor));						
+						g.FillRectangle(Brushes.Red, new Rectangle(10, board.GetBottom() - 50 * scaleFactor, height, 14 * scaleFactor));
+						g.DrawRectangle(Pens.Black, new Rectangle(10, board.GetBottom() - 50 * scaleFactor, board.GetLeft() - 20, 14 * scaleFactor));						
 					}
 				}
 				
@@ -501,17 +501,17 @@ namespace ExplodeIt
 					{
 						if (isLandscape == 0)
 						{
-							g.DrawString(str.str, gameFont, new SolidBrush(Color.Red), new RectangleF(0, board.GetTop() + (board.GetBottom() - board.GetTop()) / 2,
+							g.DrawString(str.str, gameFont, Brushes.Red, new RectangleF(0, board.GetTop() + (board.GetBottom() - board.GetTop()) / 2,
 								this.ClientSize.Width, this.ClientSize.Height), sFormat);
 						}
 						else
 						{
-							g.DrawString(str.str, gameFont, new SolidBrush(Color.Red), new RectangleF(0, board.GetBottom() - 80 * scaleFactor,
+							g.DrawString(str.str, gameFont, Brushes.Red, new RectangleF(0, board.GetBottom() - 80 * scaleFactor,
 								board.GetLeft(), this.ClientSize.Height), sFormat);
 						}
 					}
 					else
-						g.DrawString(str.str, gameFont, new SolidBrush(Color.Red), new Rectangle((int)(str.x-size.Width/2), (int)(str.y-size.Height/2-(60-str.time) * scaleFactor), (int) size.Width, (int) size.Height));
+						g.DrawString(str.str, gameFont, Brushes.Red, new Rectangle((int)(str.x-size.Width/2), (int)(str.y-size.Height/2-(60-str.time) * scaleFactor), (int) size.Width, (int) size.Height));
 					
 					sFormat.Dispose();
 
@@ -537,17 +537,19 @@ namespace ExplodeIt
 
 					// Filling with the image's top-left pixel makes the area around the scaled end
 					// image match its border.
-					g.FillRectangle(new SolidBrush(mEndGameBitmap.GetPixel(0, 0)), new Rectangle(0, 0, this.ClientSize.Width, this.ClientSize.Height));
+					SolidBrush endBrush = new SolidBrush(mEndGameBitmap.GetPixel(0, 0));
+					g.FillRectangle(endBrush, new Rectangle(0, 0, this.ClientSize.Width, this.ClientSize.Height));
+					endBrush.Dispose();
 					
 					if (this.ClientSize.Width < this.ClientSize.Height)
 					{					
 						g.DrawImage(mEndGameBitmap, new Rectangle(0, 40*scaleFactor, this.ClientSize.Width - 20, this.ClientSize.Width - 20), new Rectangle(0, 0, mEndGameBitmap.Width, mEndGameBitmap.Height), GraphicsUnit.Pixel);
-						g.DrawString(scoreInfo, gameFont, new SolidBrush(Color.OrangeRed), new RectangleF(0, this.ClientSize.Height - 20*scaleFactor, this.ClientSize.Width, 50 * scaleFactor), sFormat);
+						g.DrawString(scoreInfo, gameFont, Brushes.OrangeRed, new RectangleF(0, this.ClientSize.Height - 20*scaleFactor, this.ClientSize.Width, 50 * scaleFactor), sFormat);
 					}
 					else
 					{
 						g.DrawImage(mEndGameBitmap, new Rectangle(this.ClientSize.Width/2 - this.ClientSize.Height/2, 10*scaleFactor, this.ClientSize.Height, this.ClientSize.Height - 20*scaleFactor), new Rectangle(0, 0, mEndGameBitmap.Width, mEndGameBitmap.Height), GraphicsUnit.Pixel);											
-						g.DrawString(scoreInfo, gameFont, new SolidBrush(Color.OrangeRed), new RectangleF(0, this.ClientSize.Height - 20*scaleFactor, this.ClientSize.Width, 20 * scaleFactor), sFormat);
+						g.DrawString(scoreInfo, gameFont, Brushes.OrangeRed, new RectangleF(0, this.ClientSize.Height - 20*scaleFactor, this.ClientSize.Width, 20 * scaleFactor), sFormat);
 					}
 					
 					sFormat.Dispose();
@@ -557,7 +559,7 @@ namespace ExplodeIt
 			
 			if (gameState == GameState.Menu)
 			{
-				g.FillRectangle(new SolidBrush(Color.Black), new Rectangle(0, 0, this.ClientSize.Width, this.ClientSize.Height));
+				g.FillRectangle(Brushes.Black, new Rectangle(0, 0, this.ClientSize.Width, this.ClientSize.Height));
 				
 				if (scaleFactor == 1)
 				{
@@ -574,6 +576,7 @@ namespace ExplodeIt
 			}			
 			
 			e.Graphics.DrawImage(mBackBitmap, 0, 0);
+			g.Dispose();
 		}
 		
 		public int GetScaleFactor()

@@ -40,17 +40,17 @@ namespace ExplodeIt
 
             if (is_pushed == 0)
             {
-                e.Graphics.FillRectangle(new System.Drawing.SolidBrush(Color.Orange), rect);
-                e.Graphics.DrawRectangle(new System.Drawing.Pen(Color.Yellow), rect);
+                e.Graphics.FillRectangle(Brushes.Orange, rect);
+                e.Graphics.DrawRectangle(Pens.Yellow, rect);
                 // Shrinks the rectangle one pixel on each side, so the second outline sits inside
                 // the first and gives a two-pixel border.
                 rect.X++; rect.Y++; rect.Width -= 2; rect.Height -= 2;
-                e.Graphics.DrawRectangle(new System.Drawing.Pen(Color.Yellow), rect);
+                e.Graphics.DrawRectangle(Pens.Yellow, rect);
             }
             else
             {
-                e.Graphics.FillRectangle(new System.Drawing.SolidBrush(Color.Blue), rect);
-                e.Graphics.DrawRectangle(new System.Drawing.Pen(Color.LightBlue), rect);
+                e.Graphics.FillRectangle(Brushes.Blue, rect);
+                e.Graphics.DrawRectangle(Pens.LightBlue, rect);
             }
 
             // Centers the text. For example, Width 100 and text 40 wide give xx = 50 - 20 = 30.

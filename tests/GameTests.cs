@@ -55,6 +55,10 @@ namespace ExplodeIt.Tests
 			Set(form, "mEndGame", true);
 			Tap(5, 5);
 			AssertNewGame();
+
+			Place(3, 3, 2);
+			Board.Reset();
+			Assert.Empty(Cells);
 		}
 
 		[Fact]
