@@ -633,22 +633,20 @@ namespace ExplodeIt
 				g.DrawLine(Pens.Black, mXOff, mYOff + cellSize * i, cellXCount * cellSize + mXOff, mYOff + i * cellSize);
 			}
 			
-			int cs = cellSize;
-			
 			for(int i=1; i<8; i++)
 			{
-				// Magnet images: 0 top, 2 bottom, 3 left, 1 right. The +1 and cs-1 keep them
+				// Magnet images: 0 top, 2 bottom, 3 left, 1 right. The +1 and cellSize-1 keep them
 				// inside the grid lines.
-				g.DrawImage(magnesBitmap[0], new Rectangle(mXOff + i * cs+1, mYOff + 1, cs-1, cs-1),
+				g.DrawImage(magnesBitmap[0], new Rectangle(mXOff + i * cellSize+1, mYOff + 1, cellSize-1, cellSize-1),
 				            new Rectangle(0, 0 ,magnesBitmap[0].Width, magnesBitmap[0].Height), GraphicsUnit.Pixel);
 				
-				g.DrawImage(magnesBitmap[2], new Rectangle(mXOff + i * cs+1, mYOff + 1 + 8 * cellSize, cs-1, cs-1),
+				g.DrawImage(magnesBitmap[2], new Rectangle(mXOff + i * cellSize+1, mYOff + 1 + 8 * cellSize, cellSize-1, cellSize-1),
 				            new Rectangle(0, 0 ,magnesBitmap[2].Width, magnesBitmap[2].Height), GraphicsUnit.Pixel);
 				
-				g.DrawImage(magnesBitmap[3], new Rectangle(mXOff + 1, mYOff + 1 + i * cellSize, cs-1, cs-1),
+				g.DrawImage(magnesBitmap[3], new Rectangle(mXOff + 1, mYOff + 1 + i * cellSize, cellSize-1, cellSize-1),
 				            new Rectangle(0, 0 ,magnesBitmap[1].Width, magnesBitmap[1].Height), GraphicsUnit.Pixel);
 				
-				g.DrawImage(magnesBitmap[1], new Rectangle(mXOff + 1 + 8 * cellSize, mYOff + 1 + i * cellSize, cs-1, cs-1),
+				g.DrawImage(magnesBitmap[1], new Rectangle(mXOff + 1 + 8 * cellSize, mYOff + 1 + i * cellSize, cellSize-1, cellSize-1),
 				            new Rectangle(0, 0 ,magnesBitmap[3].Width, magnesBitmap[3].Height), GraphicsUnit.Pixel);
 			}
 			
@@ -661,7 +659,7 @@ namespace ExplodeIt
 				
 				attr.SetColorKey(key, key);
 				
-				g.DrawImage(magnetizerBitmap, new Rectangle(magnetizerX+1, magnetizerY+1, cs-1, cs-1), 
+				g.DrawImage(magnetizerBitmap, new Rectangle(magnetizerX+1, magnetizerY+1, cellSize-1, cellSize-1), 
 				            0, 0, magnetizerBitmap.Width, magnetizerBitmap.Height, GraphicsUnit.Pixel, attr);
 				attr.Dispose();
 			}

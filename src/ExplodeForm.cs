@@ -476,14 +476,14 @@ namespace ExplodeIt
 					{
 						// The bar's width is proportional to the time left. For example, a
 						// 240-wide form with levelTime 200 of 400 gives 0.5 × 220 = 110 px.
-						int width = (int)((double)levelTime / maxLevelTime * (this.ClientSize.Width - 20));
+						int width = (int)(levelTime / maxLevelTime * (this.ClientSize.Width - 20));
 				
 						g.FillRectangle(Brushes.Red, new Rectangle(10, board.GetBottom() + 10, width, 14 * scaleFactor));
 						g.DrawRectangle(Pens.Black, new Rectangle(10, board.GetBottom() + 10, this.ClientSize.Width - 20, 14 * scaleFactor));
 					}	
 					else
 					{
-						int height = (int)((double)levelTime / maxLevelTime * (board.GetLeft() - 20));
+						int height = (int)(levelTime / maxLevelTime * (board.GetLeft() - 20));
 					
 						g.FillRectangle(Brushes.Red, new Rectangle(10, board.GetBottom() - 50 * scaleFactor, height, 14 * scaleFactor));
 						g.DrawRectangle(Pens.Black, new Rectangle(10, board.GetBottom() - 50 * scaleFactor, board.GetLeft() - 20, 14 * scaleFactor));						
@@ -522,7 +522,7 @@ namespace ExplodeIt
 				
 				for (int i=0; i < gameStrings.Count; i++)
 				{
-					GameString str = (GameString)gameStrings[i];
+					GameString str = gameStrings[i];
 					if (str.time < 0)
 					{
 						gameStrings.Remove(str);
