@@ -117,7 +117,7 @@ namespace ExplodeIt
 				cellSize = mWidth / cellXCount;
 				
 				mXOff = (mWidth - (cellXCount * cellSize)) / 2;
-				mYOff = (mHeight / 2) - cellXCount * cellSize / 2;
+				mYOff = (mHeight / 2) - cellYCount * cellSize / 2;
 			}
 			else
 			{
@@ -126,7 +126,7 @@ namespace ExplodeIt
 				// In landscape the grid sits against the right edge with a 6 pixel margin, leaving
 				// room on the left for the score text.
 				mXOff = mWidth - cellXCount * cellSize - 6;
-				mYOff = (mHeight / 2) - cellXCount * cellSize / 2;
+				mYOff = (mHeight / 2) - cellYCount * cellSize / 2;
 			}
 		}
 		
@@ -433,7 +433,7 @@ namespace ExplodeIt
 					return;
 			}
 			
-			if(y > mYOff + (cellYCount-1)*cellSize && y < mYOff + cellXCount * cellSize  && 
+			if(y > mYOff + (cellYCount-1)*cellSize && y < mYOff + cellYCount * cellSize  && 
 			   x > mXOff + cellSize && x < mXOff + cellSize + cellSize * cellXCount) 			   
 			{
 				yp = true;
@@ -633,20 +633,20 @@ namespace ExplodeIt
 				g.DrawLine(Pens.Black, mXOff, mYOff + cellSize * i, cellXCount * cellSize + mXOff, mYOff + i * cellSize);
 			}
 			
-			for(int i=1; i<8; i++)
+			for(int i=1; i<cellXCount-1; i++)
 			{
 				// Magnet images: 0 top, 2 bottom, 3 left, 1 right. The +1 and cellSize-1 keep them
 				// inside the grid lines.
 				g.DrawImage(magnesBitmap[0], new Rectangle(mXOff + i * cellSize+1, mYOff + 1, cellSize-1, cellSize-1),
 				            new Rectangle(0, 0 ,magnesBitmap[0].Width, magnesBitmap[0].Height), GraphicsUnit.Pixel);
 				
-				g.DrawImage(magnesBitmap[2], new Rectangle(mXOff + i * cellSize+1, mYOff + 1 + 8 * cellSize, cellSize-1, cellSize-1),
+				g.DrawImage(magnesBitmap[2], new Rectangle(mXOff + i * cellSize+1, mYOff + 1 + (cellYCount-1) * cellSize, cellSize-1, cellSize-1),
 				            new Rectangle(0, 0 ,magnesBitmap[2].Width, magnesBitmap[2].Height), GraphicsUnit.Pixel);
 				
 				g.DrawImage(magnesBitmap[3], new Rectangle(mXOff + 1, mYOff + 1 + i * cellSize, cellSize-1, cellSize-1),
 				            new Rectangle(0, 0 ,magnesBitmap[1].Width, magnesBitmap[1].Height), GraphicsUnit.Pixel);
 				
-				g.DrawImage(magnesBitmap[1], new Rectangle(mXOff + 1 + 8 * cellSize, mYOff + 1 + i * cellSize, cellSize-1, cellSize-1),
+				g.DrawImage(magnesBitmap[1], new Rectangle(mXOff + 1 + (cellXCount-1) * cellSize, mYOff + 1 + i * cellSize, cellSize-1, cellSize-1),
 				            new Rectangle(0, 0 ,magnesBitmap[3].Width, magnesBitmap[3].Height), GraphicsUnit.Pixel);
 			}
 			
