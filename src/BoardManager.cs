@@ -399,15 +399,15 @@ namespace ExplodeIt
 			int idx = -1;
 			int idy = -1;
 			
-			bool xl = false;
-			bool xp = false;
+			bool left = false;
+			bool right = false;
 			
-			bool yl = false;
-			bool yp = false;
+			bool top = false;
+			bool bottom = false;
 			
 			if(x > mXOff && x < mXOff + cellSize && y > mYOff+cellSize && y < mYOff + cellSize + cellSize * cellYCount)
 			{
-				xl = true;
+				left = true;
 				idy = (y - mYOff - cellSize) / cellSize;
 				// Rejects corner cells and the row past the playfield, which would index outside
 				// boardData.
@@ -418,7 +418,7 @@ namespace ExplodeIt
 			if(x > mXOff + (cellXCount-1)*cellSize && x < mXOff + cellXCount * cellSize && 
 			   y > mYOff+cellSize && y < mYOff + cellSize + cellSize * cellYCount)
 			{
-				xp = true;
+				right = true;
 				idy = (y - mYOff - cellSize) / cellSize;
 				if(idy >= cellYCount-2)
 					return;
@@ -427,7 +427,7 @@ namespace ExplodeIt
 			if(y > mYOff && y < mYOff + cellSize && x > mXOff + cellSize && 
 			   x < mXOff + cellSize + cellSize * cellXCount)
 			{
-				yl = true;
+				top = true;
 				idx = (x - mXOff - cellSize) / cellSize;
 				if(idx >= cellXCount-2)
 					return;
@@ -436,35 +436,35 @@ namespace ExplodeIt
 			if(y > mYOff + (cellYCount-1)*cellSize && y < mYOff + cellYCount * cellSize  && 
 			   x > mXOff + cellSize && x < mXOff + cellSize + cellSize * cellXCount) 			   
 			{
-				yp = true;
+				bottom = true;
 				idx = (x - mXOff - cellSize) / cellSize;
 				if(idx >= cellXCount-2)
 					return;
 			}
 			
 			
-			if(xl)
+			if(left)
 			{
 				magnetizerX = mXOff;
 				magnetizerY = idy * cellSize + cellSize + mYOff;
 				magnetizerCount = 10;
 				ExplodeForm.GetInstance().Play(ExplodeForm.GetInstance().GetDataDir() + "magnes.wav");
 			}
-			if(xp)
+			if(right)
 			{
 				magnetizerX = mXOff + (cellXCount-1) * cellSize;
 				magnetizerY = idy * cellSize + cellSize + mYOff;
 				magnetizerCount = 10;
 				ExplodeForm.GetInstance().Play(ExplodeForm.GetInstance().GetDataDir() + "magnes.wav");
 			}
-			if(yl)
+			if(top)
 			{
 				magnetizerY = mYOff;
 				magnetizerX = idx * cellSize + cellSize + mXOff;
 				magnetizerCount = 10;
 				ExplodeForm.GetInstance().Play(ExplodeForm.GetInstance().GetDataDir() + "magnes.wav");
 			}
-			if(yp)
+			if(bottom)
 			{
 				magnetizerY = mYOff + (cellYCount-1) * cellSize;
 				magnetizerX = idx * cellSize + cellSize + mXOff;
@@ -472,7 +472,7 @@ namespace ExplodeIt
 				ExplodeForm.GetInstance().Play(ExplodeForm.GetInstance().GetDataDir() + "magnes.wav");
 			}
 			
-			if(xl)
+			if(left)
 			{
 				for(int xx = 0; xx < cellXCount-2; xx++)
 				{
@@ -480,15 +480,15 @@ namespace ExplodeIt
 					{
 						// Pulls the nearest tile beyond the gap into it. break fills only one gap
 						// per step, and the outer loop then moves on to the next slot.
-						for(int yy=xx; yy < cellXCount-2; yy++)
+						for(int from=xx; from < cellXCount-2; from++)
 						{
-							if(boardData[yy, idy] != 0)
+							if(boardData[from, idy] != 0)
 							{
-								boardData[xx, idy] = boardData[yy, idy];
-								boardData[yy, idy] = 0;
+								boardData[xx, idy] = boardData[from, idy];
+								boardData[from, idy] = 0;
 								foreach(Cell c in cellList)
 								{
-									if(c.bx == yy && c.by == idy)
+									if(c.bx == from && c.by == idy)
 									{
 										c.desc_x = mXOff + xx * cellSize + cellSize;
 										c.desc_y = mYOff + idy * cellSize + cellSize;
@@ -505,21 +505,21 @@ namespace ExplodeIt
 				}
 			}
 			
-			if(xp)
+			if(right)
 			{
 				for(int xx = cellXCount-3; xx >= 0; xx--)
 				{
 					if(boardData[xx, idy] == 0)
 					{
-						for(int yy=xx; yy >= 0; yy--)
+						for(int from=xx; from >= 0; from--)
 						{
-							if(boardData[yy, idy] != 0)
+							if(boardData[from, idy] != 0)
 							{
-								boardData[xx, idy] = boardData[yy, idy];
-								boardData[yy, idy] = 0;
+								boardData[xx, idy] = boardData[from, idy];
+								boardData[from, idy] = 0;
 								foreach(Cell c in cellList)
 								{
-									if(c.bx == yy && c.by == idy)
+									if(c.bx == from && c.by == idy)
 									{
 										c.desc_x = mXOff + xx * cellSize + cellSize;
 										c.desc_y = mYOff + idy * cellSize + cellSize;
@@ -534,21 +534,21 @@ namespace ExplodeIt
 				}
 			}
 			
-			if(yl)
+			if(top)
 			{
 				for(int yy = 0; yy < cellYCount-2; yy++)
 				{
 					if(boardData[idx, yy] == 0)
 					{
-						for(int xx = yy; xx < cellYCount-2; xx++)
+						for(int from = yy; from < cellYCount-2; from++)
 						{
-							if(boardData[idx, xx] != 0)
+							if(boardData[idx, from] != 0)
 							{
-								boardData[idx, yy] = boardData[idx, xx];
-								boardData[idx, xx] = 0;
+								boardData[idx, yy] = boardData[idx, from];
+								boardData[idx, from] = 0;
 								foreach(Cell c in cellList)
 								{
-									if(c.bx == idx && c.by == xx)
+									if(c.bx == idx && c.by == from)
 									{
 										c.desc_x = mXOff + idx * cellSize + cellSize;
 										c.desc_y = mYOff + yy * cellSize + cellSize;
@@ -563,21 +563,21 @@ namespace ExplodeIt
 				}
 			}
 			
-			if(yp)
+			if(bottom)
 			{
 				for(int yy = cellYCount-3; yy >= 0; yy--)
 				{
 					if(boardData[idx, yy] == 0)
 					{
-						for(int xx = yy; xx >= 0; xx--)
+						for(int from = yy; from >= 0; from--)
 						{
-							if(boardData[idx, xx] != 0)
+							if(boardData[idx, from] != 0)
 							{
-								boardData[idx, yy] = boardData[idx, xx];
-								boardData[idx, xx] = 0;
+								boardData[idx, yy] = boardData[idx, from];
+								boardData[idx, from] = 0;
 								foreach(Cell c in cellList)
 								{
-									if(c.bx == idx && c.by == xx)
+									if(c.bx == idx && c.by == from)
 									{
 										c.desc_x = mXOff + idx * cellSize + cellSize;
 										c.desc_y = mYOff + yy * cellSize + cellSize;
