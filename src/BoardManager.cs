@@ -102,9 +102,9 @@ namespace ExplodeIt
 			foreach(Cell c in cellList)
 			{
 				// The extra cellSize skips the magnet ring, so board cell 0 is drawn in grid cell
-				// 1. Snapping x to desc_x also cancels any slide in progress.
-				c.x = c.desc_x = mXOff + c.bx * cellSize + cellSize;
-				c.y = c.desc_y = mYOff + c.by * cellSize + cellSize;
+				// 1. Snapping x to dest_x also cancels any slide in progress.
+				c.x = c.dest_x = mXOff + c.bx * cellSize + cellSize;
+				c.y = c.dest_y = mYOff + c.by * cellSize + cellSize;
 			}
 		}
 		
@@ -167,8 +167,8 @@ namespace ExplodeIt
 					
 					Cell c = new Cell();
 					
-					c.x = c.desc_x = mXOff + xx * cellSize + cellSize;
-					c.y = c.desc_y = mYOff + yy * cellSize + cellSize;
+					c.x = c.dest_x = mXOff + xx * cellSize + cellSize;
+					c.y = c.dest_y = mYOff + yy * cellSize + cellSize;
 					
 					c.type = boardData[xx, yy];
 					
@@ -191,7 +191,7 @@ namespace ExplodeIt
 			bool move = false;
 			foreach(Cell c in cellList)
 			{
-				if(c.desc_x == c.x && c.desc_y == c.y)
+				if(c.dest_x == c.x && c.dest_y == c.y)
 				{
 					c.frame += 2 * ExplodeForm.GetInstance().GetScaleFactor();
 					
@@ -206,10 +206,10 @@ namespace ExplodeIt
 					// onto it and stops, so overshoot never shows.
 					c.x_speed *= 1.15;
 					move = true;
-					if((c.x < c.desc_x && c.x_speed < 0) ||
-					   (c.x > c.desc_x && c.x_speed > 0))
+					if((c.x < c.dest_x && c.x_speed < 0) ||
+					   (c.x > c.dest_x && c.x_speed > 0))
 					{
-						c.x = c.desc_x;
+						c.x = c.dest_x;
 						c.x_speed = 0;
 					}	
 				}
@@ -218,10 +218,10 @@ namespace ExplodeIt
 					c.y += (int)c.y_speed;
 					c.y_speed *= 1.15;
 					move = true;
-					if((c.y < c.desc_y && c.y_speed < 0) ||
-					   (c.y > c.desc_y && c.y_speed > 0))
+					if((c.y < c.dest_y && c.y_speed < 0) ||
+					   (c.y > c.dest_y && c.y_speed > 0))
 					{
-						c.y = c.desc_y;
+						c.y = c.dest_y;
 						c.y_speed = 0;
 					}
 				}	
@@ -490,11 +490,11 @@ namespace ExplodeIt
 								{
 									if(c.bx == from && c.by == idy)
 									{
-										c.desc_x = mXOff + xx * cellSize + cellSize;
-										c.desc_y = mYOff + idy * cellSize + cellSize;
+										c.dest_x = mXOff + xx * cellSize + cellSize;
+										c.dest_y = mYOff + idy * cellSize + cellSize;
 										c.bx = xx;
 										// The negative start speed slides the tile left. Update
-										// speeds it up and snaps it to desc_x.
+										// speeds it up and snaps it to dest_x.
 										c.x_speed = -5 * ExplodeForm.GetInstance().GetScaleFactor();
 									}
 								}
@@ -521,8 +521,8 @@ namespace ExplodeIt
 								{
 									if(c.bx == from && c.by == idy)
 									{
-										c.desc_x = mXOff + xx * cellSize + cellSize;
-										c.desc_y = mYOff + idy * cellSize + cellSize;
+										c.dest_x = mXOff + xx * cellSize + cellSize;
+										c.dest_y = mYOff + idy * cellSize + cellSize;
 										c.bx = xx;
 										c.x_speed = 5 * ExplodeForm.GetInstance().GetScaleFactor();
 									}
@@ -550,8 +550,8 @@ namespace ExplodeIt
 								{
 									if(c.bx == idx && c.by == from)
 									{
-										c.desc_x = mXOff + idx * cellSize + cellSize;
-										c.desc_y = mYOff + yy * cellSize + cellSize;
+										c.dest_x = mXOff + idx * cellSize + cellSize;
+										c.dest_y = mYOff + yy * cellSize + cellSize;
 										c.by = yy;
 										c.y_speed = -5 * ExplodeForm.GetInstance().GetScaleFactor();
 									}
@@ -579,8 +579,8 @@ namespace ExplodeIt
 								{
 									if(c.bx == idx && c.by == from)
 									{
-										c.desc_x = mXOff + idx * cellSize + cellSize;
-										c.desc_y = mYOff + yy * cellSize + cellSize;
+										c.dest_x = mXOff + idx * cellSize + cellSize;
+										c.dest_y = mYOff + yy * cellSize + cellSize;
 										c.by = yy;
 										c.y_speed = 5 * ExplodeForm.GetInstance().GetScaleFactor();
 									}

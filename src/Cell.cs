@@ -4,8 +4,8 @@ namespace ExplodeIt
     {
         public int x;
         public int y;
-        public int desc_x;
-        public int desc_y;
+        public int dest_x;
+        public int dest_y;
         public int frame;
         public int type;
         public int bx;
@@ -21,8 +21,8 @@ namespace ExplodeIt
             this.frame = 0;
             this.type = 0;
             // Current and target positions both start at -100, so a new cell has no pending move.
-            this.x = this.desc_x = -100;
-            this.y = this.desc_y = -100;
+            this.x = this.dest_x = -100;
+            this.y = this.dest_y = -100;
             this.bx = -1;
             this.by = -1;
         }

@@ -82,8 +82,8 @@ namespace ExplodeIt.Tests
 		{
 			int cellSize = Get<int>(Board, "cellSize");
 			Cell c = new Cell();
-			c.x = c.desc_x = Board.GetLeft() + bx * cellSize + cellSize;
-			c.y = c.desc_y = Board.GetTop() + by * cellSize + cellSize;
+			c.x = c.dest_x = Board.GetLeft() + bx * cellSize + cellSize;
+			c.y = c.dest_y = Board.GetTop() + by * cellSize + cellSize;
 			c.type = BoardData[bx, by] = type;
 			c.bx = bx;
 			c.by = by;
